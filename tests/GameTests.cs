@@ -28,11 +28,11 @@ public class GameTests {
 		}
 	}
 
-	// the dog falls, then a wait
-	static void Over(string wait = "wait 1.2"){
+	// a command until the game ends, then a wait
+	static void Over(string command = "wait 0.1", string wait = "wait 1.2"){
 		Do("key");
-		while(!GameScene.gameOver){
-			Do("wait 0.1");
+		for(int i = 0; i < 30 && !GameScene.gameOver; i++){
+			Do(command);
 		}
 		Do(wait);
 	}
@@ -58,6 +58,7 @@ public class GameTests {
 	public void KeysStartTheRunAndJump(){
 		Do("key");
 		Assert.Null(Find("Info"));
+		Assert.Equal(2, Get<Rigidbody2D>("Dog").gravityScale);
 		Do("wait 0.4");
 		float low = DogY;
 		Do("key");
@@ -70,7 +71,7 @@ public class GameTests {
 		Assert.Equal(new float[]{ 12, 44 }, Pieces);
 		Fly(24);
 		float[] x = Pieces;
-		Assert.True(x.Length == 2 && x[0] < 0);
+		Assert.True(x.Length == 2 && x[0] > -35 && x[0] < 0);
 		Assert.Equal(32, x[1] - x[0], 1);
 	}
 
@@ -93,10 +94,7 @@ public class GameTests {
 	[Fact]
 	public void HittingAnObstacleEndsTheGameOnce(){
 		Fly(11);
-		while(!GameScene.gameOver){
-			Do("key");
-		}
-		Do("wait 1");
+		Over("key", "wait 1");
 		Assert.Equal(1, Heard("hurt"));
 		Assert.False(Get<Animator>("Dog").enabled);
 		Assert.Equal("dead dog", Get<SpriteRenderer>("Dog").sprite.name);
@@ -108,7 +106,7 @@ public class GameTests {
 	public void GameOverScreenRestartAndRate(){
 		Assert.Equal("restart is not on screen", Do("restart"));
 		Fly(8);
-		Over("wait 0.9");
+		Over(wait: "wait 0.9");
 		Assert.Null(Find("over"));
 		Do("wait 0.3");
 		string best = Get<Text>("overBest").text;

@@ -172,7 +172,7 @@ namespace UnityEngine {
 		public void Pause(){ isPlaying = false; }
 	}
 
-	// what Unity does between frames; the host registers each level's builder
+	// what Unity does between frames
 	public static class Engine {
 		public static List<GameObject> objects = new();
 		public static Dictionary<int, System.Action> levels = new();
