@@ -19,7 +19,7 @@ namespace UnityEngine {
 
 	public class GameObject : Object {
 		public string tag;
-		public bool activeSelf = true;
+		internal bool activeSelf = true;
 		internal bool destroyed;
 		public Transform transform = new();
 		internal List<Component> components = new();
@@ -71,7 +71,7 @@ namespace UnityEngine {
 	public class WaitForSeconds(float seconds) { internal float seconds = seconds; }
 
 	public class Transform {
-		public GameObject gameObject;
+		internal GameObject gameObject;
 		public Transform parent;
 		public Vector3 localPosition;
 		public Vector3 position {
