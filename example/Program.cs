@@ -85,8 +85,8 @@ public static class Host {
 			GameObject piece = scene.worldPrefabs[i] = Child("world", prefabs);
 			piece.AddComponent<WorldGenerator>();
 			Part<Bone>("bone", piece, 2, i * 0.5f - 0.5f, 1, 1).GetComponent<BoxCollider2D>().isTrigger = true;
-			Part<Obstacle>("WallUp", piece, 10, 3.5f, 1.5f, 4);
-			Part<Obstacle>("WallDown", piece, 0, -5, 32, 1);
+			Part<Obastacle>("WallUp", piece, 10, 3.5f, 1.5f, 4);
+			Part<Obastacle>("WallDown", piece, 0, -5, 32, 1);
 		}
 		GameObject dog = new("Dog"){ tag = "Player" };
 		dog.AddComponent<Rigidbody2D>();

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class Obstacle : MonoBehaviour {
+public class Obastacle : MonoBehaviour {
 
 	BoxCollider2D myCollider;
 	
