@@ -28,7 +28,6 @@ namespace UnityEngine {
 			transform.gameObject = this;
 			Engine.objects.Add(this);
 		}
-		public GameObject gameObject => this;
 		GameObject parent => transform.parent?.gameObject;
 		public bool activeInHierarchy => activeSelf && (parent == null || parent.activeInHierarchy);
 		internal bool gone => destroyed || (parent != null && parent.gone);

@@ -18,7 +18,7 @@ public class Bone : MonoBehaviour {
 			if(MenuScene.soundOn){
 				GameScene.giftSource.Play();
 			}
-			Destroy(this.gameObject.gameObject);
+			Destroy(this.gameObject);
 
 		}
 	}
