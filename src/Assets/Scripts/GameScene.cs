@@ -54,11 +54,11 @@ public class GameScene : MonoBehaviour {
 
 			if(i==0){
 				int random = Random.Range(0,3);
-				GameObject prefab = Instantiate(worldPrefabs[random],new Vector3(12,0,0), Quaternion.identity)as GameObject;
+				GameObject prefab = Instantiate(worldPrefabs[random],new Vector3(12,0,0), Quaternion.identity);
 				lastPrefab = prefab;
 			}else{
 				int random = Random.Range(0, worldPrefabs.Length);
-				GameObject prefab = Instantiate(worldPrefabs[random],new Vector3(lastPrefab.transform.position.x+32,0,0), Quaternion.identity)as GameObject;
+				GameObject prefab = Instantiate(worldPrefabs[random],new Vector3(lastPrefab.transform.position.x+32,0,0), Quaternion.identity);
 				lastPrefab = prefab;
 			}
 
@@ -130,7 +130,7 @@ public class GameScene : MonoBehaviour {
 	}
 	private void spawnWorld(){
 		int random = Random.Range(0, worldPrefabs.Length);
-				GameObject prefab = Instantiate(worldPrefabs[random],new Vector3(lastPrefab.transform.position.x+32,0,0), Quaternion.identity)as GameObject;
+				GameObject prefab = Instantiate(worldPrefabs[random],new Vector3(lastPrefab.transform.position.x+32,0,0), Quaternion.identity);
 				lastPrefab = prefab;
 	}
 
