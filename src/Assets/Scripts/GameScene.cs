@@ -146,13 +146,13 @@ public class GameScene : MonoBehaviour {
 	IEnumerator restartGame(){
 		yield return new WaitForSeconds(1.1f);
 		overScene.SetActive(true);
-		overScore.text = string.Empty+scoreNum;
+		overScore.text = scoreNum.ToString();
 		int bestNum = PlayerPrefs.GetInt("best",0);
 		if(scoreNum>bestNum){
 			bestNum = scoreNum;
 			PlayerPrefs.SetInt("best",bestNum);
 		}
-		overBest.text = string.Empty+bestNum;
+		overBest.text = bestNum.ToString();
 	}
 
 
