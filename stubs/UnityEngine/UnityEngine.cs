@@ -84,6 +84,7 @@ namespace UnityEngine {
 		public float x, y, z;
 		public Vector3(float x, float y, float z){ this.x = x; this.y = y; this.z = z; }
 		public static Vector3 zero => new();
+		public static Vector3 left => new(-1, 0, 0);
 		public static Vector3 operator *(Vector3 a, float d) => new(a.x * d, a.y * d, a.z * d);
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
 	}

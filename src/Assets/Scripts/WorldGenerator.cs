@@ -14,9 +14,7 @@ public class WorldGenerator : MonoBehaviour {
 
 		if(GameScene.gameStart){
 			if(!GameScene.gameOver){
-				Vector3 currentPos = new Vector3(-1,0,0);
-				
-				this.gameObject.transform.Translate(currentPos*speed*Time.deltaTime);
+				this.gameObject.transform.Translate(Vector3.left*speed*Time.deltaTime);
 				
 				if(this.transform.position.x < -35){
 					GameScene.canSpawn = true;
