@@ -125,7 +125,7 @@ public class GameScene : MonoBehaviour {
 
 		if(gameOver&&!overShown){
 			overShown = true;
-			StartCoroutine(restartGame());
+			StartCoroutine(showOverScene());
 		}
 	}
 	private void spawnWorld(){
@@ -143,7 +143,7 @@ public class GameScene : MonoBehaviour {
 
 
 
-	IEnumerator restartGame(){
+	IEnumerator showOverScene(){
 		yield return new WaitForSeconds(1.1f);
 		overScene.SetActive(true);
 		overScore.text = scoreNum.ToString();
